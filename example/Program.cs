@@ -1,4 +1,4 @@
-// Does the game's part for both doors. Usage: dotnet run --project example -- [ticks since open] [rotation 0-3]
+// Does the game's part for both doors. Arguments: [ticks since open] [rotation 0-3]
 using System;
 using AdvancedDoorsDE;
 using AdvancedDoorsSOS;

@@ -69,6 +69,7 @@ namespace AdvancedDoors.Tests
         public void SingleDoorAndStretchDoorWithoutDoorAsync()
         {
             Assert.Equal(new[] { "Door/Async (10.25, 11, 5.5) 0 (1, 1, 1)" }, Draw(Place(AdvancedDoorDef(p => p.singleDoor = true))));
+            Assert.Equal("Door/Main (10.25, 11, 5.5) 0 (1, 1, 1)", Draw(Place(AdvancedDoorDef(p => p.doorAsync = null)))[0]);
             ThingDef stretch = AdvancedDoorDef(p => { p.doorAsync = null; p.doorType = DoorType.StretchContract; });
             Assert.Equal(new[] { "Door/Main (10.25, 11, 5.5) 0 (0.5, 1, 1)", "Door/Main (10.75, 11, 5.5) 0 (0.5, 1, 1)" }, Draw(Place(stretch)));
         }

@@ -135,7 +135,7 @@ namespace AdvancedDoorsDE
 			offsetVector = rotQuat * offsetVector;
 			float d = (0f + props.doorOpenMultiplier * percentOpen) * def.Size.x;
 			offsetVector *= d;
-			Vector2 drawSize = props.doorAsync.drawSize;
+			Vector2 drawSize = (props.doorAsync ?? def.graphicData).drawSize;
 			float num = (isHorizontal && props.fixedPerspective) ? 2f : 1f;
 			scaleVector = new Vector3(drawSize.x * num, 1f, drawSize.y * num);
 		}
