@@ -1,4 +1,4 @@
-// Stand-in for Doors Expanded, the mod that part 001 plugs into: only the members part 001 calls.
+// Stand-in for Doors Expanded, the mod that AdvancedDoorsDE plugs into: only the members it calls.
 using UnityEngine;
 using Verse;
 
