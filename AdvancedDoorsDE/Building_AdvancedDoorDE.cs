@@ -56,17 +56,17 @@ namespace AdvancedDoorsDE
 
 		public override void Draw()
 		{
-			float num = (float)this.TicksToOpenNow;
-			float num2 = (num == 0f) ? 1f : Mathf.Clamp01((float)this.ticksSinceOpen / num);
+			float ticksToOpen = this.TicksToOpenNow;
+			float percentOpen = (ticksToOpen == 0f) ? 1f : Mathf.Clamp01(this.ticksSinceOpen / ticksToOpen);
 			Rot4 rot = DoorRotationAt(this.def, this.props, base.Position, base.Rotation, base.Map);
 			base.Rotation = rot;
-			Vector3 vector = DrawPos;
-			vector.y = Altitudes.AltitudeFor(AltitudeLayer.BuildingOnTop);
+			Vector3 drawPos = DrawPos;
+			drawPos.y = Altitudes.AltitudeFor(AltitudeLayer.BuildingOnTop);
 			for (int i = 0; i < 2; i++)
 			{
 				bool flipped = i != 0;
 				Material mat = (!flipped && this.props.doorAsync != null) ? this.GraphicRight.MatAt(rot, null) : this.Graphic.MatAt(rot, null);
-				Building_AdvancedDoorDE.Draw(this.def, this.props, mat, vector, rot, num2, flipped, (i == 0 && MoreDebugViewSettings.writeDoors) ? base.debugDrawVectors : null);
+				Building_AdvancedDoorDE.Draw(this.def, this.props, mat, drawPos, rot, percentOpen, flipped, (i == 0 && MoreDebugViewSettings.writeDoors) ? base.debugDrawVectors : null);
 				if (this.props.singleDoor)
 				{
 					break;
@@ -76,11 +76,11 @@ namespace AdvancedDoorsDE
 			{
 				Mesh mesh;
 				Matrix4x4 matrix;
-				DoorsExpanded.Building_DoorExpanded.DrawFrameParams(this.def, this.props, vector, rot, false, out mesh, out matrix);
+				Building_DoorExpanded.DrawFrameParams(this.def, this.props, drawPos, rot, false, out mesh, out matrix);
 				Graphics.DrawMesh(mesh, matrix, this.props.doorFrame.GraphicColoredFor(this).MatAt(rot, null), 0);
 				if (this.props.doorFrameSplit != null)
 				{
-					DoorsExpanded.Building_DoorExpanded.DrawFrameParams(this.def, this.props, vector, rot, true, out mesh, out matrix);
+					Building_DoorExpanded.DrawFrameParams(this.def, this.props, drawPos, rot, true, out mesh, out matrix);
 					Graphics.DrawMesh(mesh, matrix, this.props.doorFrameSplit.GraphicColoredFor(this).MatAt(rot, null), 0);
 				}
 			}
@@ -107,8 +107,8 @@ namespace AdvancedDoorsDE
 				break;
 			}
 			Vector3 pos = drawPos + offsetVector;
-			Matrix4x4 matrix4x = Matrix4x4.TRS(pos, quat, scaleVector);
-			Graphics.DrawMesh(mesh, matrix4x, material, 0);
+			Matrix4x4 matrix = Matrix4x4.TRS(pos, quat, scaleVector);
+			Graphics.DrawMesh(mesh, matrix, material, 0);
 			if (drawVectors != null)
 			{
 				drawVectors.percentOpen = percentOpen;
@@ -133,11 +133,11 @@ namespace AdvancedDoorsDE
 			}
 			rotQuat = rotation.AsQuat;
 			offsetVector = rotQuat * offsetVector;
-			float d = (0f + props.doorOpenMultiplier * percentOpen) * def.Size.x;
-			offsetVector *= d;
+			float offsetDistance = props.doorOpenMultiplier * percentOpen * def.Size.x;
+			offsetVector *= offsetDistance;
 			Vector2 drawSize = (props.doorAsync ?? def.graphicData).drawSize;
-			float num = (isHorizontal && props.fixedPerspective) ? 2f : 1f;
-			scaleVector = new Vector3(drawSize.x * num, 1f, drawSize.y * num);
+			float perspectiveScale = (isHorizontal && props.fixedPerspective) ? 2f : 1f;
+			scaleVector = new Vector3(drawSize.x * perspectiveScale, 1f, drawSize.y * perspectiveScale);
 		}
 
 	}
