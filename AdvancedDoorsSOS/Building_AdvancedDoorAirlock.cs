@@ -54,13 +54,13 @@ namespace AdvancedDoorsSOS
         public override void Draw()
         {
             this.Rotation = Building_Door.DoorRotationAt(base.Position, base.Map);
-            float num = Mathf.Clamp01((float)this.ticksSinceOpen / (float)this.TicksToOpenNow);
-            float num2 = 0f + 0.45f * num;
+            float percentOpen = Mathf.Clamp01((float)this.ticksSinceOpen / this.TicksToOpenNow);
+            float slideDistance = 0.45f * percentOpen;
             for (int r = 0; r < 2; r++)
             {
-                Vector3 vector = new Vector3();
+                Vector3 vector;
                 Mesh mesh = MeshPool.plane10;
-                Material material = null;
+                Material material;
                 if (r == 0)
                 {
                     vector = new Vector3(0f, 0f, -1f);
@@ -76,7 +76,7 @@ namespace AdvancedDoorsSOS
                 vector = (rotation.AsQuat * vector);
                 Vector3 drawPos = base.DrawPos;
                 drawPos.y = ((AltitudeLayer)11).AltitudeFor();
-                drawPos += vector * num2;
+                drawPos += vector * slideDistance;
                 if (material != null)
                 {
                     Graphics.DrawMesh(mesh, drawPos, this.Rotation.AsQuat, material, 0);
